@@ -80,7 +80,7 @@ namespace Alredor.Ssm.Sdk.Samples.UnitChecker.Tests
         private static string[] Expected(string units)
         {
             return units.Split(new[] { '|' }, StringSplitOptions.RemoveEmptyEntries)
-                .Select(unit => string.Format("Unit ID: 00000000-0000-0000-0000-0000000000{0}, Name: {1}", unit.Substring(0, 2), unit.Substring(3)))
+                .Select(unit => string.Format("Unit ID: {0}, Name: {1}", UnitCheckerTests.Id(unit.Substring(0, 2)), unit.Substring(3)))
                 .ToArray();
         }
 
@@ -124,6 +124,7 @@ namespace Alredor.Ssm.Sdk.Samples.UnitChecker.Tests
             var sites = this.Lines();
             Assert.Equal(placeholder, this.Box(box).Text);
             Assert.Equal(1, this.Click(buttonText));
+            Assert.Equal(sites, this.Lines());
             this.Box(box).Text = string.Empty;
             Assert.Equal(1, this.Click(buttonText));
             Assert.Equal(sites, this.Lines());
