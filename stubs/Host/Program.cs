@@ -33,9 +33,10 @@ namespace Alredor.Ssm.Sdk.Samples.UnitChecker.Host
             container.ComposeExportedValue(new ExtensionDataService(unitsFile));
             var plugin = container.GetExportedValue<Plugin>();
 
+            var descriptor = plugin.Descriptor;
             var window = new Form();
             window.Size = new System.Drawing.Size(840, 580);
-            window.Text = string.Format("{0} {1} - {2}", plugin.Descriptor.Name, plugin.Descriptor.Version, plugin.Descriptor.Description);
+            window.Text = string.Format("{0} {1} - {2}", descriptor.Name, descriptor.Version, descriptor.Description);
             plugin.Dock = DockStyle.Fill;
             window.Controls.Add(plugin);
             plugin.Start();
