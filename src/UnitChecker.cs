@@ -141,10 +141,10 @@ namespace Alredor.Ssm.Sdk.Samples.UnitChecker
         private void BtnShowAlarmOuts_Click(object sender, EventArgs e)
         {
             this.ListUnits.Items.Clear();
-            var out_list = DataService.GetAlarmOuts();
-            foreach (var _out in out_list)
+            var alarmOuts = DataService.GetAlarmOuts();
+            foreach (var alarmOut in alarmOuts)
             {
-                this.ListUnits.Items.Add(string.Format("Unit ID: {0}, Name: {1}", _out.UnitId, _out.Name));
+                this.ListUnits.Items.Add(string.Format("Unit ID: {0}, Name: {1}", alarmOut.UnitId, alarmOut.Name));
             }
             this.ListUnits.Refresh();
         }
@@ -152,10 +152,10 @@ namespace Alredor.Ssm.Sdk.Samples.UnitChecker
         private void BtnShowAlarmIns_Click(object sender, EventArgs e)
         {
             this.ListUnits.Items.Clear();
-            var in_list = DataService.GetAlarmIns();
-            foreach (var _in in in_list)
+            var alarmIns = DataService.GetAlarmIns();
+            foreach (var alarmIn in alarmIns)
             {
-                this.ListUnits.Items.Add(string.Format("Unit ID: {0}, Name: {1}", _in.UnitId, _in.Name));
+                this.ListUnits.Items.Add(string.Format("Unit ID: {0}, Name: {1}", alarmIn.UnitId, alarmIn.Name));
             }
             this.ListUnits.Refresh();
         }
