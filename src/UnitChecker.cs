@@ -284,9 +284,8 @@ namespace Alredor.Ssm.Sdk.Samples.UnitChecker
                 vendor.Contact = "00)0-000-0000";
                 vendor.Url = "http://www.vendor.example/";
 
-                var desc = new PluginDescriptor("UnitChecker", new Version("1.0"), vendor,
+                return new PluginDescriptor("UnitChecker", new Version("1.0"), vendor,
                     "Unit Checking Sample Plugin For SSM Plugin SDK");
-                return desc;
             }
         }
 
